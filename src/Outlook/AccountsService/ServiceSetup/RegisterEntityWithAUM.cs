@@ -31,11 +31,9 @@ namespace AccountsServiceAutoUpdate
             installationDir = Path.Combine(installationDir, @"sg50svc.exe");
 
             string fileVersion = "21.00.00.00";//default
-            FileVersionInfo fileVersionInfo;
             try
             {
-                fileVersionInfo = FileVersionInfo.GetVersionInfo(installationDir);
-                fileVersion = fileVersionInfo.FileVersion;
+                fileVersion = FileVersionInfo.GetVersionInfo(installationDir).FileVersion;
             }
             catch (Exception)
             {
